@@ -1,0 +1,71 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Windows.Forms;
+using Xunit;
+
+namespace openexe
+{
+    // Needs the stand-ins laid out and the web API stand-in running: stubs/start.
+    public class Form1Tests
+    {
+        static readonly string Stubs = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs"));
+
+        static string[] Open(string pass, out Form1 form)
+        {
+            Directory.SetCurrentDirectory(Stubs);
+            File.Delete("practice.log");
+            form = new Form1("/docs/", "letter.docx", pass);
+            return File.Exists("practice.log") ? File.ReadAllLines("practice.log") : new string[0];
+        }
+
+        [Fact]
+        public void SpeedPassageStartsReleaseWThenSetsUpForm()
+        {
+            string[] log = Open("'104' '42'", out Form1 form);
+            Assert.Single(log);
+            Assert.Contains("/ReleaseW/", log[0]);
+            Assert.EndsWith(" /docs/ letter.docx SpeedLetter40 104 42 4", log[0]);
+            Assert.Equal("Form1", form.Text);
+        }
+
+        [Fact]
+        public void SpeedStatementStartsReleaseSThenSetsUpForm()
+        {
+            string[] log = Open("106 42", out Form1 form);
+            Assert.Single(log);
+            Assert.Contains("/ReleaseS/", log[0]);
+            Assert.EndsWith(" /docs/ letter.docx SpeedStatement40 106 42 6", log[0]);
+            Assert.Equal("Form1", form.Text);
+        }
+
+        [Fact]
+        public void OtherTypeShowsNoAndStartsNothing()
+        {
+            int boxes = 0;
+            Timer timer = new Timer { Interval = 300 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form box in Application.OpenForms) { boxes++; box.Close(); break; }
+            };
+            timer.Start();
+            string[] log = Open("107 42", out Form1 form);
+            timer.Stop();
+            Assert.Equal(1, boxes);
+            Assert.Empty(log);
+            Assert.Equal("", form.Text);
+        }
+
+        [Fact]
+        public void BadInputEndsWithoutForm()
+        {
+            Directory.SetCurrentDirectory(Stubs);
+            Assert.Throws<IndexOutOfRangeException>(() => new Form1("/docs/", "letter.docx", "101"));
+            Assert.Throws<WebException>(() => new Form1("/docs/", "letter.docx", "999 42"));
+            Process p = Process.Start(new ProcessStartInfo("mono", "\"" + typeof(Form1).Assembly.Location + "\" /docs/ letter.docx") { UseShellExecute = false });
+            Assert.True(p.WaitForExit(10000));
+            Assert.Equal(0, p.ExitCode);
+        }
+    }
+}
