@@ -20,23 +20,16 @@ namespace openexe
             return File.Exists("practice.log") ? File.ReadAllLines("practice.log") : new string[0];
         }
 
-        [Fact]
-        public void SpeedPassageStartsReleaseWThenSetsUpForm()
+        // The ReleaseW program for SpeedPassage30/40 and SpeedLetter30/40, ReleaseS for SpeedStatement30/40.
+        [Theory]
+        [InlineData("'104' '42'", "/ReleaseW/", " /docs/ letter.docx SpeedLetter40 104 42 4")]
+        [InlineData("106 42", "/ReleaseS/", " /docs/ letter.docx SpeedStatement40 106 42 6")]
+        public void SpeedTypeStartsItsProgramThenSetsUpForm(string pass, string folder, string arguments)
         {
-            string[] log = Open("'104' '42'", out Form1 form);
+            string[] log = Open(pass, out Form1 form);
             Assert.Single(log);
-            Assert.Contains("/ReleaseW/", log[0]);
-            Assert.EndsWith(" /docs/ letter.docx SpeedLetter40 104 42 4", log[0]);
-            Assert.Equal("Form1", form.Text);
-        }
-
-        [Fact]
-        public void SpeedStatementStartsReleaseSThenSetsUpForm()
-        {
-            string[] log = Open("106 42", out Form1 form);
-            Assert.Single(log);
-            Assert.Contains("/ReleaseS/", log[0]);
-            Assert.EndsWith(" /docs/ letter.docx SpeedStatement40 106 42 6", log[0]);
+            Assert.Contains(folder, log[0]);
+            Assert.EndsWith(arguments, log[0]);
             Assert.Equal("Form1", form.Text);
         }
 
