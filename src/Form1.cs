@@ -5,6 +5,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Runtime.InteropServices;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
 namespace openexe
@@ -78,8 +79,8 @@ namespace openexe
 
                 p.StartInfo.FileName = "C:\\xampp\\htdocs\\ESwiftProject\\Release\\ReleaseW\\ESwift";
                 // The child receives these values as space-separated arguments in this fixed
-                // order. A path or document containing spaces splits into extra arguments.
-                p.StartInfo.Arguments = path + " " + document +" "+ word + " " + srtr + " "+uid+" "+wordid+" ";
+                // order. The path and document are quoted, so spaces in them stay in one argument.
+                p.StartInfo.Arguments = Quote(path) + " " + Quote(document) +" "+ word + " " + srtr + " "+uid+" "+wordid+" ";
                 p.StartInfo.UseShellExecute = false;
                 p.StartInfo.RedirectStandardOutput = true;
                 p.StartInfo.WindowStyle = ProcessWindowStyle.Maximized;
@@ -92,7 +93,7 @@ namespace openexe
             else if (word == "SpeedStatement30" || word == "SpeedStatement40")
             {
                 p.StartInfo.FileName = "C:\\xampp\\htdocs\\ESwiftProject\\Release\\ReleaseS\\ESwiftExcel";
-                p.StartInfo.Arguments = path + " " + document + " " + word + " " + srtr + " " + uid + " " + wordid + " ";
+                p.StartInfo.Arguments = Quote(path) + " " + Quote(document) + " " + word + " " + srtr + " " + uid + " " + wordid + " ";
                 p.StartInfo.UseShellExecute = false;
                 p.StartInfo.RedirectStandardOutput = true;
                 p.StartInfo.WindowStyle = ProcessWindowStyle.Maximized;
@@ -108,6 +109,13 @@ namespace openexe
                 System.Windows.Forms.MessageBox.Show("No");
             }
 
+        }
+
+        // Wraps a value in quotes, doubling its trailing backslashes so that the closing quote
+        // is not read as an escaped one.
+        static string Quote(string value)
+        {
+            return "\"" + Regex.Replace(value, @"\\+$", "$0$0") + "\"";
         }
     
 

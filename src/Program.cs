@@ -23,7 +23,7 @@ namespace openexe
                 string arg_pass = args[2];
 
                 // Any exception from the constructor, such as a failed request or bad input, ends
-                // the process silently.
+                // the process silently with exit code 1.
                 try
                 {
                     Application.Run(new Form1(Arg_Root, Arg_Ids, arg_pass));
@@ -31,7 +31,7 @@ namespace openexe
                 }
                 catch (Exception)
                 {
-
+                    Environment.Exit(1);
 
                 };
             }

@@ -12,21 +12,23 @@ namespace openexe
     {
         static readonly string Stubs = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs"));
 
-        static string[] Open(string pass, out Form1 form)
+        static string[] Open(string root, string document, string pass, out Form1 form)
         {
             Directory.SetCurrentDirectory(Stubs);
             File.Delete("practice.log");
-            form = new Form1("/docs/", "letter.docx", pass);
+            form = new Form1(root, document, pass);
             return File.Exists("practice.log") ? File.ReadAllLines("practice.log") : new string[0];
         }
 
         // The ReleaseW program for SpeedPassage30/40 and SpeedLetter30/40, ReleaseS for SpeedStatement30/40.
+        // A root or document with spaces, or a root ending in a backslash, stays one argument.
         [Theory]
-        [InlineData("'104' '42'", "/ReleaseW/", " /docs/ letter.docx SpeedLetter40 104 42 4")]
-        [InlineData("106 42", "/ReleaseS/", " /docs/ letter.docx SpeedStatement40 106 42 6")]
-        public void SpeedTypeStartsItsProgramThenSetsUpForm(string pass, string folder, string arguments)
+        [InlineData("/docs/", "letter.docx", "'104' '42'", "/ReleaseW/", "|/docs/|letter.docx|SpeedLetter40|104|42|4")]
+        [InlineData("/docs/", "my letter.docx", "106 42", "/ReleaseS/", "|/docs/|my letter.docx|SpeedStatement40|106|42|6")]
+        [InlineData("C:\\My Docs\\", "my letter.docx", "101 42", "/ReleaseW/", "|C:\\My Docs\\|my letter.docx|SpeedPassage30|101|42|1")]
+        public void SpeedTypeStartsItsProgramThenSetsUpForm(string root, string document, string pass, string folder, string arguments)
         {
-            string[] log = Open(pass, out Form1 form);
+            string[] log = Open(root, document, pass, out Form1 form);
             Assert.Single(log);
             Assert.Contains(folder, log[0]);
             Assert.EndsWith(arguments, log[0]);
@@ -43,7 +45,7 @@ namespace openexe
                 foreach (Form box in Application.OpenForms) { boxes++; box.Close(); break; }
             };
             timer.Start();
-            string[] log = Open("107 42", out Form1 form);
+            string[] log = Open("/docs/", "letter.docx", "107 42", out Form1 form);
             timer.Stop();
             Assert.Equal(1, boxes);
             Assert.Empty(log);
