@@ -15,7 +15,7 @@ namespace openexe
         [DllImport("user32.dll")]
         static extern IntPtr SetParent(IntPtr hWndChild, IntPtr hWndNewParent);
         public string result2;
-        public string srtr;
+        public string passageId;
         public string word;
         public string wordid;
         public string path;
@@ -32,7 +32,7 @@ namespace openexe
             // ar3 must hold at least two tokens split on apostrophes or spaces: the passage id
             // first, then the user id. Fewer tokens throw here, and Main catches and hides that.
             string[] arrList = pass.Split(new string[] { "'",  " " }, StringSplitOptions.RemoveEmptyEntries);
-            srtr = arrList[0];
+            passageId = arrList[0];
             uid = arrList[1];
 
             string url2 = string.Format("http://localhost/ESwiftProject/api/practiseTypeData");
@@ -42,7 +42,7 @@ namespace openexe
             request.ContentType = "application/json";
 
             // The passage id is placed into the JSON text as-is, with no escaping.
-            string requestData = "{\"passage_id\":\""+ srtr + "\"}";
+            string requestData = "{\"passage_id\":\""+ passageId + "\"}";
 
             using (var streamWriter = new StreamWriter(request.GetRequestStream()))
             {
@@ -80,7 +80,7 @@ namespace openexe
                 p.StartInfo.FileName = "C:\\xampp\\htdocs\\ESwiftProject\\Release\\ReleaseW\\ESwift";
                 // The child receives these values as space-separated arguments in this fixed
                 // order. The path and document are quoted, so spaces in them stay in one argument.
-                p.StartInfo.Arguments = Quote(path) + " " + Quote(document) +" "+ word + " " + srtr + " "+uid+" "+wordid+" ";
+                p.StartInfo.Arguments = Quote(path) + " " + Quote(document) +" "+ word + " " + passageId + " "+uid+" "+wordid+" ";
                 p.StartInfo.UseShellExecute = false;
                 p.StartInfo.RedirectStandardOutput = true;
                 p.StartInfo.WindowStyle = ProcessWindowStyle.Maximized;
@@ -93,7 +93,7 @@ namespace openexe
             else if (word == "SpeedStatement30" || word == "SpeedStatement40")
             {
                 p.StartInfo.FileName = "C:\\xampp\\htdocs\\ESwiftProject\\Release\\ReleaseS\\ESwiftExcel";
-                p.StartInfo.Arguments = Quote(path) + " " + Quote(document) + " " + word + " " + srtr + " " + uid + " " + wordid + " ";
+                p.StartInfo.Arguments = Quote(path) + " " + Quote(document) + " " + word + " " + passageId + " " + uid + " " + wordid + " ";
                 p.StartInfo.UseShellExecute = false;
                 p.StartInfo.RedirectStandardOutput = true;
                 p.StartInfo.WindowStyle = ProcessWindowStyle.Maximized;
