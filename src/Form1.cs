@@ -16,8 +16,8 @@ namespace openexe
         static extern IntPtr SetParent(IntPtr hWndChild, IntPtr hWndNewParent);
         public string result2;
         public string passageId;
-        public string word;
-        public string wordid;
+        public string practiseType;
+        public string practiseTypeId;
         public string path;
         public string document;
         public string sourceFile;
@@ -67,20 +67,20 @@ namespace openexe
             // name contains a space, only its first word is kept.
             string jsonFormatted = JsonConvert.SerializeObject(qtype);
             // A numeric id 7 gives "7", while a string id keeps its quotes, giving "\"7\"".
-            wordid = JsonConvert.SerializeObject(qid);
+            practiseTypeId = JsonConvert.SerializeObject(qid);
             string[] array= jsonFormatted.Split(new Char[] { '"',' ' });
-            word = array[1];
+            practiseType = array[1];
 
             // The constructor blocks until the practice app exits. InitializeComponent runs only
             // after that, so the form appears once practice is done.
             Process p = new Process();
-       if (word == "SpeedPassage30" || word == "SpeedPassage40" || word == "SpeedLetter30" || word == "SpeedLetter40")
+       if (practiseType == "SpeedPassage30" || practiseType == "SpeedPassage40" || practiseType == "SpeedLetter30" || practiseType == "SpeedLetter40")
             {
 
                 p.StartInfo.FileName = "C:\\xampp\\htdocs\\ESwiftProject\\Release\\ReleaseW\\ESwift";
                 // The child receives these values as space-separated arguments in this fixed
                 // order. The path and document are quoted, so spaces in them stay in one argument.
-                p.StartInfo.Arguments = Quote(path) + " " + Quote(document) +" "+ word + " " + passageId + " "+uid+" "+wordid+" ";
+                p.StartInfo.Arguments = Quote(path) + " " + Quote(document) +" "+ practiseType + " " + passageId + " "+uid+" "+practiseTypeId+" ";
                 p.StartInfo.UseShellExecute = false;
                 p.StartInfo.RedirectStandardOutput = true;
                 p.StartInfo.WindowStyle = ProcessWindowStyle.Maximized;
@@ -90,10 +90,10 @@ namespace openexe
                 InitializeComponent();
             }
 
-            else if (word == "SpeedStatement30" || word == "SpeedStatement40")
+            else if (practiseType == "SpeedStatement30" || practiseType == "SpeedStatement40")
             {
                 p.StartInfo.FileName = "C:\\xampp\\htdocs\\ESwiftProject\\Release\\ReleaseS\\ESwiftExcel";
-                p.StartInfo.Arguments = Quote(path) + " " + Quote(document) + " " + word + " " + passageId + " " + uid + " " + wordid + " ";
+                p.StartInfo.Arguments = Quote(path) + " " + Quote(document) + " " + practiseType + " " + passageId + " " + uid + " " + practiseTypeId + " ";
                 p.StartInfo.UseShellExecute = false;
                 p.StartInfo.RedirectStandardOutput = true;
                 p.StartInfo.WindowStyle = ProcessWindowStyle.Maximized;
