@@ -59,9 +59,9 @@ namespace openexe
             // else throws while parsing or indexing.
             JObject json = JObject.Parse(result2);
             string userJson = (json["data"].ToString(Formatting.None));
-            JObject  test = JObject.Parse(userJson);
-            JToken qtype= test["name"];
-            JToken qid = test["id"];
+            JObject  data = JObject.Parse(userJson);
+            JToken qtype= data["name"];
+            JToken qid = data["id"];
             // Serializing a string token adds quotes, e.g. "SpeedPassage30" becomes
             // "\"SpeedPassage30\"". Splitting on quotes leaves the bare name at index 1. If the
             // name contains a space, only its first word is kept.
