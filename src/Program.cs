@@ -19,14 +19,14 @@ namespace openexe
             else
             {
                 string Arg_Root = args[0];
-                string Arg_Ids = args[1];
+                string Arg_Document = args[1];
                 string arg_pass = args[2];
 
                 // Any exception from the constructor, such as a failed request or bad input, ends
                 // the process silently with exit code 1.
                 try
                 {
-                    Application.Run(new Form1(Arg_Root, Arg_Ids, arg_pass));
+                    Application.Run(new Form1(Arg_Root, Arg_Document, arg_pass));
                     Environment.Exit(0);
                 }
                 catch (Exception)
